@@ -1,0 +1,71 @@
+using Framework;
+using Framework.ActorComponents;
+using UnityEngine;
+
+namespace Project.Actors
+{
+    /// <summary>
+    /// Routes the four movement actions to subclass handlers. mover comes from the PhysicsMover
+    /// that RequireComponent adds.
+    /// </summary>
+    [RequireComponent(typeof(PhysicsMover))]
+    public abstract class AbstractLegs : CoreBehaviour
+    {
+
+        protected PhysicsMover mover;
+
+        protected override void CoreAwake()
+        {
+            base.CoreAwake();
+            AddActionHandler<MoveAction>(Move);
+            AddActionHandler<DashAction>(Dash);
+            AddActionHandler<TurnAction>(Turn);
+            AddActionHandler<StopAction>(Stop);
+            mover = GetComponent<PhysicsMover>();
+        }
+
+        protected abstract void Move(MoveAction action);
+        protected abstract void Dash(DashAction action);
+        protected abstract void Turn(TurnAction action);
+        protected abstract void Stop(StopAction action);
+
+        /// <summary>
+        /// target is a world position to move toward.
+        /// </summary>
+        public class MoveAction : CoreAction
+        {
+            public Vector3 target;
+
+            public MoveAction(Vector3 target)
+            {
+                this.target = target;
+            }
+        }
+
+        public class DashAction : MoveAction
+        {
+            public DashAction(Vector3 target)
+                : base(target)
+            { }
+        }
+
+        public class StopAction : CoreAction
+        {
+
+            public StopAction() { }
+        }
+
+        /// <summary>
+        /// target is a world position to face.
+        /// </summary>
+        public class TurnAction : CoreAction
+        {
+            public Vector3 target;
+
+            public TurnAction(Vector3 target)
+            {
+                this.target = target;
+            }
+        }
+    }
+}
