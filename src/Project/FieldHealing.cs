@@ -1,6 +1,6 @@
 using Framework;
 using Framework.Utility;
-using Project.Actors.Player.Stamina;
+using static Project.Actors.Player.Stamina;
 using UnityEngine;
 
 namespace Project

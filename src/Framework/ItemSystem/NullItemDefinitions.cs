@@ -1,0 +1,7 @@
+namespace Framework.ItemSystem
+{
+    public class NullItemDefinitions : ItemDefinitions
+    {
+
+    }
+}
