@@ -285,6 +285,10 @@ public class GameTests
 		Assert.Null(GameObject.Find("Demon"));
 		Assert.NotNull(GameObject.Find("DemonCorpse(Clone)"));
 		Assert.True(player.GetComponent<Health>().invincible);
+		GameObject seed = player.GetComponent<TwoButtonPlayerInput>().fireSeed;
+		GameObject guardian = (GameObject)UnityEngine.Object.Instantiate(seed.GetComponent<Framework.Utility.TimedTransformation>().prefab, new Vector3(3, 0, 0), Quaternion.identity);
+		Play("wait 0.1");
+		Assert.True(guardian == null);
 		Assert.Null(GameObject.Find("EndText"));
 		Play("wait 4.1");
 		Assert.Equal(1, Alpha("EndText"));
