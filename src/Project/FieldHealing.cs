@@ -52,7 +52,7 @@ namespace Project
 
                         if (healingEffect != null)
                         {
-                            GameObject effect = (GameObject)Instantiate(healingEffect, colliders[i].gameObject.transform.position, new Quaternion());
+                            GameObject effect = (GameObject)Instantiate(healingEffect, colliders[i].gameObject.transform.position, Quaternion.identity);
                             // Parented to the healed object so the effect follows it.
                             effect.transform.SetParent(colliders[i].gameObject.transform);
                         }

@@ -264,6 +264,7 @@ namespace Project.Actors.Player {
 				tag = "Good";
 				Time.timeScale = 1;
 				Time.fixedDeltaTime = standardFixedDeltaTime;
+				restartTimer.Reset();
 				state = State.Moving;
 			}
 		}
