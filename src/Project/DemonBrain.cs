@@ -262,17 +262,17 @@ namespace Project
         /// </summary>
         private GameObject GetNearestGood()
         {
-            GameObject[] forests = GameObject.FindGameObjectsWithTag("Good");
+            GameObject[] targets = GameObject.FindGameObjectsWithTag("Good");
             GameObject close = null;
             float closeDistance = float.MaxValue;
 
-            foreach (GameObject forest in forests)
+            foreach (GameObject candidate in targets)
             {
-                float distance = Vector3.Distance(transform.position, forest.transform.position);
+                float distance = Vector3.Distance(transform.position, candidate.transform.position);
                 if (distance < closeDistance)
                 {
                     closeDistance = distance;
-                    close = forest;
+                    close = candidate;
                 }
             }
 

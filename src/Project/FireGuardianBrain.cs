@@ -29,13 +29,13 @@ namespace Project
             GameObject close = null;
             float closeDistance = float.MaxValue;
 
-            foreach (GameObject forest in targets)
+            foreach (GameObject candidate in targets)
             {
-                float distance = Vector3.Distance(transform.position, forest.transform.position);
+                float distance = Vector3.Distance(transform.position, candidate.transform.position);
                 if (distance < closeDistance)
                 {
                     closeDistance = distance;
-                    close = forest;
+                    close = candidate;
                 }
             }
 
