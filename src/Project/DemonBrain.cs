@@ -110,10 +110,9 @@ namespace Project
                     }
                     Shoot(earlyTarget);
                     SpawnScourge();
-                    // The 1.0f factor keeps the division in floating point even when both fields
-                    // are integers. The check runs after this frame's attacks, so the new phase
-                    // acts from the next frame.
-                    if (health.health / (health.maxHealth * 1.0f) < midHealthThreshold)
+                    // The check runs after this frame's attacks, so the new phase acts from the
+                    // next frame.
+                    if (health.health / health.maxHealth < midHealthThreshold)
                     {
                         state = State.Mid;
                         enteringState = true;
@@ -155,7 +154,7 @@ namespace Project
                     // Lerp by deltaTime closes about a deltaTime fraction of the remaining gap
                     // each frame, easing toward midScale.
                     scale = Mathf.Lerp(scale, midScale, Time.deltaTime);
-                    if (health.health / (health.maxHealth * 1.0f) < lateHealthThreshold)
+                    if (health.health / health.maxHealth < lateHealthThreshold)
                     {
                         state = State.Late;
                         enteringState = true;

@@ -31,12 +31,12 @@ namespace Project.Actors {
 		{
 			// Forces are multiplied by ten here. A moveForce of 1 gives 10, and the default
 			// dashForce of 10 gives 100.
-			mover.MoveToward(action.target, moveSpeed * 1f, moveForce * 10f, new Vector3(1f, 0, 1f));
+			mover.MoveToward(action.target, moveSpeed, moveForce * 10f, new Vector3(1f, 0, 1f));
 		}
 		
 		protected override void Dash (DashAction action)
 		{
-			mover.MoveToward(action.target, dashSpeed * 1f, dashForce * 10f, new Vector3(1f, 0, 1f));
+			mover.MoveToward(action.target, dashSpeed, dashForce * 10f, new Vector3(1f, 0, 1f));
 		}
 		
 		protected override void Turn (TurnAction action)
